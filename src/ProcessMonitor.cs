@@ -106,12 +106,12 @@ namespace ScreenCaptureServerManager
         {
             // Only the process started by this instance is tracked, so a helper launched elsewhere
             // reads as Stopped. GetProcessById throws ArgumentException when no process has that
-            // id.
+            // id, and may still return an exited child (as Mono does), so HasExited decides.
             if (watchProcess != null && watchProcess.Id > 0)
             {
                 try
                 {
-                    return Process.GetProcessById(watchProcess.Id) != null;
+                    return !Process.GetProcessById(watchProcess.Id).HasExited;
                 }
                 catch (ArgumentException)
                 {

@@ -106,12 +106,15 @@ namespace ScreenCaptureServerManager
         {
             // Only the process started by this instance is tracked, so a helper launched elsewhere
             // reads as Stopped. GetProcessById throws ArgumentException when no process has that
-            // id, and may still return an exited child (as Mono does), so HasExited decides.
-            if (watchProcess != null && watchProcess.Id > 0)
+            // id, and may still return an exited child (as Mono does), so HasExited decides. The
+            // field is read once: Stop clears it on the UI thread while ticks run here.
+            Process process = watchProcess;
+            if (process != null && process.Id > 0)
             {
                 try
                 {
-                    return !Process.GetProcessById(watchProcess.Id).HasExited;
+                    using (Process found = Process.GetProcessById(process.Id))
+                        return !found.HasExited;
                 }
                 catch (ArgumentException)
                 {
@@ -134,8 +137,11 @@ namespace ScreenCaptureServerManager
                 }
                 finally
                 {
-                    // This is cleared even if Kill throws, so the next tick reports Stopped.
+                    // This is cleared and released even if Kill throws, so the next tick reports
+                    // Stopped.
+                    Process stopped = watchProcess;
                     watchProcess = null;
+                    stopped.Dispose();
                 }
             }
         }
@@ -169,6 +175,10 @@ namespace ScreenCaptureServerManager
                     /*
                      * Do nothing, perhaps nothing to do, or cannot be killed
                      */
+                }
+                finally
+                {
+                    proc.Dispose();
                 }
             }
 

@@ -70,9 +70,12 @@ namespace ScreenCaptureServerManager.Tests
             Assert.Equal("PatientMonitor.xcfg -PPID:" + Process.GetCurrentProcess().Id, helper.StartInfo.Arguments);
             Assert.Equal("Stop Screen Capture", Item("miStartStop").Text);
 
+            Process running = Process.GetProcessById(helper.Id);
             Item("miStartStop").PerformClick();
             WaitFor("Screen Capture: Stopped");
-            Assert.True(helper.WaitForExit(5000));
+            Assert.True(running.WaitForExit(5000));
+            // The stopped helper's Process is released.
+            Assert.Throws<InvalidOperationException>(() => helper.Id);
             Assert.Equal("Start Screen Capture", Item("miStartStop").Text);
         }
 
@@ -131,7 +134,7 @@ namespace ScreenCaptureServerManager.Tests
         {
             Open(true);
             WaitFor("Screen Capture: Started");
-            Process helper = Helper;
+            Process helper = Process.GetProcessById(Helper.Id);
             Item("miQuit").PerformClick();
             Assert.True(helper.WaitForExit(5000));
             Assert.True(form.IsDisposed);

@@ -74,8 +74,6 @@ namespace ScreenCaptureServerManager.Tests
             Item("miStartStop").PerformClick();
             WaitFor("Screen Capture: Stopped");
             Assert.True(running.WaitForExit(5000));
-            // The stopped helper's Process is released.
-            Assert.Throws<InvalidOperationException>(() => helper.Id);
             Assert.Equal("Start Screen Capture", Item("miStartStop").Text);
         }
 

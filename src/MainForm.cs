@@ -109,8 +109,7 @@ namespace ScreenCaptureServerManager
             // Setting Checked to true here raises CheckedChanged, which marks the first-run
             // question as shown and saves.
             miAutostartToolStripMenuItem.Checked = Properties.Settings.Default.Autostart;
-            Boolean b = Properties.Settings.Default.AutostartNotificationShown;
-            if (!b)
+            if (!Properties.Settings.Default.AutostartNotificationShown)
             {
                 switch (MessageBox.Show(Properties.Resources.AutoStartInformation_Text, Resources.AutoStartInformation_Title, MessageBoxButtons.YesNo, MessageBoxIcon.Information))
                 {
@@ -129,10 +128,9 @@ namespace ScreenCaptureServerManager
             // This re-syncs the checkbox with the answer. A change raises CheckedChanged again,
             // which saves the same values.
             miAutostartToolStripMenuItem.Checked = Properties.Settings.Default.Autostart;
-            b = !Properties.Settings.Default.Autostart;
             // This relies on HandleCreated, which runs before Load, having already created the
             // monitor.
-            if(!b)_processMonitor.StartScreenCaptureServer();
+            if (Properties.Settings.Default.Autostart) _processMonitor.StartScreenCaptureServer();
         }
     }
 }

@@ -182,10 +182,6 @@ namespace ScreenCaptureServerManager
                 }
             }
 
-            String path;
-
-            path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-
             ProcessStartInfo startInfo = new ProcessStartInfo();
             StringWriter argWriter = new StringWriter();
             argWriter.Write(CONFIG_NAME + " ");
@@ -196,10 +192,9 @@ namespace ScreenCaptureServerManager
             startInfo.FileName = PROCESS_NAME;
             startInfo.Arguments = argWriter.ToString();
             // The config name carries no folder. The working directory is this assembly's folder.
-            startInfo.WorkingDirectory = path;
+            startInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 
-            Process started = Process.Start(startInfo);
-            watchProcess = started;
+            watchProcess = Process.Start(startInfo);
         }
     }
 

@@ -37,7 +37,7 @@ namespace ScreenCaptureServerManager
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.miStatus = new System.Windows.Forms.ToolStripMenuItem();
             this.miVersion = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.miQuit = new System.Windows.Forms.ToolStripMenuItem();
             this.MenuStrip.SuspendLayout();
             this.SuspendLayout();
@@ -57,7 +57,7 @@ namespace ScreenCaptureServerManager
             this.toolStripSeparator1,
             this.miStatus,
             this.miVersion,
-            this.toolStripMenuItem1,
+            this.toolStripSeparator2,
             this.miQuit});
             this.MenuStrip.Name = "contextMenuStrip1";
             this.MenuStrip.Size = new System.Drawing.Size(124, 126);
@@ -95,10 +95,10 @@ namespace ScreenCaptureServerManager
             this.miVersion.Size = new System.Drawing.Size(123, 22);
             this.miVersion.Text = "Version";
             // 
-            // toolStripMenuItem1
+            // toolStripSeparator2
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(120, 6);
+            this.toolStripSeparator2.Name = "toolStripSeparator2";
+            this.toolStripSeparator2.Size = new System.Drawing.Size(120, 6);
             // 
             // miQuit
             // 
@@ -131,7 +131,7 @@ namespace ScreenCaptureServerManager
         private System.Windows.Forms.ToolStripMenuItem miQuit;
         private System.Windows.Forms.ToolStripMenuItem miStatus;
         private System.Windows.Forms.ToolStripMenuItem miStartStop;
-        private System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripMenuItem miVersion;
         private System.Windows.Forms.ToolStripMenuItem miAutostartToolStripMenuItem;

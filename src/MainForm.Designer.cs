@@ -31,7 +31,7 @@ namespace ScreenCaptureServerManager
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
-            this.MenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.contextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.miStartStop = new System.Windows.Forms.ToolStripMenuItem();
             this.miAutostartToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
@@ -39,19 +39,19 @@ namespace ScreenCaptureServerManager
             this.miVersion = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.miQuit = new System.Windows.Forms.ToolStripMenuItem();
-            this.MenuStrip.SuspendLayout();
+            this.contextMenuStrip.SuspendLayout();
             this.SuspendLayout();
             // 
             // notifyIcon
             // 
-            this.notifyIcon.ContextMenuStrip = this.MenuStrip;
+            this.notifyIcon.ContextMenuStrip = this.contextMenuStrip;
             this.notifyIcon.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIcon.Icon")));
             this.notifyIcon.Text = "Screen Capture";
             this.notifyIcon.Visible = true;
             // 
-            // MenuStrip
+            // contextMenuStrip
             // 
-            this.MenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.contextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.miStartStop,
             this.miAutostartToolStripMenuItem,
             this.toolStripSeparator1,
@@ -59,8 +59,8 @@ namespace ScreenCaptureServerManager
             this.miVersion,
             this.toolStripSeparator2,
             this.miQuit});
-            this.MenuStrip.Name = "contextMenuStrip1";
-            this.MenuStrip.Size = new System.Drawing.Size(124, 126);
+            this.contextMenuStrip.Name = "contextMenuStrip1";
+            this.contextMenuStrip.Size = new System.Drawing.Size(124, 126);
             // 
             // miStartStop
             // 
@@ -119,7 +119,7 @@ namespace ScreenCaptureServerManager
             this.WindowState = System.Windows.Forms.FormWindowState.Minimized;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
             this.Load += new System.EventHandler(this.MainForm_Load);
-            this.MenuStrip.ResumeLayout(false);
+            this.contextMenuStrip.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }
@@ -127,7 +127,7 @@ namespace ScreenCaptureServerManager
         #endregion
 
         private System.Windows.Forms.NotifyIcon notifyIcon;
-        private System.Windows.Forms.ContextMenuStrip MenuStrip;
+        private System.Windows.Forms.ContextMenuStrip contextMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem miQuit;
         private System.Windows.Forms.ToolStripMenuItem miStatus;
         private System.Windows.Forms.ToolStripMenuItem miStartStop;
